@@ -55,9 +55,11 @@ namespace SyraLia.Tests
             throw new InvalidOperationException("TripServer did not start");
         }
 
-        void Exec(string sql) => new SqliteConnection("Data Source=" + db).Execute(sql);
+        void Exec(string sql, object param = null) => new SqliteConnection("Data Source=" + db).Execute(sql, param);
 
-        string Val(int id, string column) => new SqliteConnection("Data Source=" + db).ExecuteScalar<string>("select " + column + " from POS_INTERFACE where ID=" + id);
+        void Set(int id, string column, string value) => Exec("update POS_INTERFACE set " + column + "=@value where ID=@id", new { value, id });
+
+        string Val(int id, string column) => new SqliteConnection("Data Source=" + db).ExecuteScalar<string>("select " + column + " from POS_INTERFACE where ID=@id", new { id });
 
         static (bool ok, JObject res, string msg) Call(string tradeType, string interfaceId, object data)
         {
@@ -148,7 +150,7 @@ namespace SyraLia.Tests
         [Fact]
         public void Syronor_WrongSecretGivesTheServicesErrMsg()
         {
-            Exec("update POS_INTERFACE set APPSECRET='wrong' where ID=1");
+            Set(1, "APPSECRET", "wrong");
             var (ok, res, _) = Call("SYRONOR", "1", new { certNo = ZhangSan, certType = "NI" });
             Assert.False(ok);
             Assert.Equal("签名校验失败", (string)res["ReturnMsg"]);
@@ -169,7 +171,7 @@ namespace SyraLia.Tests
         [Fact]
         public void Offline_FlightFallsBackWhenInterface5Fails()
         {
-            Exec("update POS_INTERFACE set APPKEY='nobody' where ID=5");
+            Set(5, "APPKEY", "nobody");
             var (ok, res, _) = Call("MHKY_Offline", "6", new { certNo = ZhangSan, certType = "NI", leaveType = "flt" });
             Assert.True(ok);
             Assert.Equal(Day(3, "yyyyMMdd"), (string)res["Data"]["travelDate"]);
@@ -188,7 +190,7 @@ namespace SyraLia.Tests
             Assert.True(Call("MHKY_Offline", "6", train).ok);
             Assert.Equal(token, Val(6, "VAL1"));
 
-            Exec("update POS_INTERFACE set VAL2='2000-01-01 00:00:00' where ID=6");
+            Set(6, "VAL2", "2000-01-01 00:00:00");
             Assert.True(Call("MHKY_Offline", "6", train).ok);
             Assert.NotEqual(token, Val(6, "VAL1"));
         }
