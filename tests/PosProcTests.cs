@@ -3,6 +3,8 @@ using Dapper;
 using Microsoft.Data.Sqlite;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using SyraLia.Bussiness;
+using SyraLia.DBProc;
 using SyraLia.Proc;
 using SyraLia.Utils;
 using System;
@@ -166,6 +168,14 @@ namespace SyraLia.Tests
             (ok, res, _) = Call("MHKY_Online", "6", new { certNo = ZhangSan, certType = "NI", leaveType = "flt", leaveNumber = "HU0000", leaveDate = Day(3, "yyyyMMdd") });
             Assert.False(ok);
             Assert.Equal("此行程信息有误！", (string)res["ReturnMsg"]);
+
+            // A service that is down answers nothing, while the stored token is still valid.
+            Set(6, "URL", "http://127.0.0.1:1");
+            Set(6, "VAL1", "cached");
+            Set(6, "VAL2", DateTime.Now.AddMinutes(10).ToString("yyyy-MM-dd HH:mm:ss"));
+            (ok, res, _) = Call("MHKY_Offline", "6", new { certNo = ZhangSan, certType = "NI", leaveType = "train" });
+            Assert.False(ok);
+            Assert.Equal("-1", (string)res["ReturnCode"]);
         }
 
         [Fact]
@@ -193,6 +203,9 @@ namespace SyraLia.Tests
             Set(6, "VAL2", "2000-01-01 00:00:00");
             Assert.True(Call("MHKY_Offline", "6", train).ok);
             Assert.NotEqual(token, Val(6, "VAL1"));
+
+            Assert.True(PosDBProc.UpateInterfaceParam(6, "given", "", out _));
+            Assert.Equal("given", Val(6, "VAL1"));
         }
 
         [Fact]
@@ -201,6 +214,18 @@ namespace SyraLia.Tests
             var (ok, _, msg) = Call("SYRONOR", "99", new { certNo = ZhangSan, certType = "NI" });
             Assert.False(ok);
             Assert.Equal("此接口参数未定义", msg);
+
+            (ok, _, msg) = Call("SYRONOR", null, new { certNo = ZhangSan, certType = "NI" });
+            Assert.False(ok);
+            Assert.StartsWith("查询接口参数异常", msg);
+        }
+
+        [Fact]
+        public void PostTrans_Json1_SendsOneJsonContentType()
+        {
+            string response = "";
+            Assert.True(PosBussiness.PostTrans_Json1("http://127.0.0.1:" + Port + "/gateway/api/web/activity/umewebserver/zcfgetfuture", "{}", ref response));
+            Assert.Contains("签名校验失败", response);
         }
 
         [Fact]

@@ -47,7 +47,6 @@ namespace SyraLia.Bussiness
                 webReq.ContentLength = byteArray.Length;
                 webReq.Timeout = 60000;
                 webReq.Headers.Add("login-channel", "EA");
-                webReq.Headers.Add("Content-Type", "application/json");
 
                 //如果传入token,存储token
                 if (!string.IsNullOrEmpty(accessToken))
@@ -62,9 +61,9 @@ namespace SyraLia.Bussiness
                 }
 
                 //接收响应
-                var httpResponse = webReq.GetResponse();
+                using var httpResponse = webReq.GetResponse();
                 //获取响应字符
-                var streamResponse = new StreamReader(httpResponse.GetResponseStream());
+                using var streamResponse = new StreamReader(httpResponse.GetResponseStream());
                 // The trimmed body is returned whatever the HTTP status, since a non-success
                 // status makes GetResponse throw instead.
                 var result = streamResponse.ReadToEnd().Trim(); //获取相应的数据
@@ -537,9 +536,7 @@ namespace SyraLia.Bussiness
                     // in again.
                     DBProc.PosDBProc.UpateInterfaceParam(interfaceParam.Id, "", strValidTime, out string mc);
                     syronorItem = JsonHelper.FromJson<R_OfflineVerify>(strResult);
-                    // A null parse result skips this check and the method returns true with
-                    // syronorItem null.
-                    if (syronorItem!=null && string.IsNullOrEmpty(syronorItem.leaveType))
+                    if (syronorItem == null || string.IsNullOrEmpty(syronorItem.leaveType))
                     {
                         msg = ErrorMsg.E2002("不存在行程！");
                         return false;

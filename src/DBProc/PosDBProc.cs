@@ -24,10 +24,10 @@ namespace SyraLia.DBProc
         {
             msg = string.Empty;
             res = null;
-            int Id = int.Parse(id);
             StringBuilder sql = new StringBuilder();
             try
             {
+                int Id = int.Parse(id);
                 object param = new object();
                 // The ID is bound as the :ID parameter, not concatenated into the SQL.
                 sql.Append("select ID,NAME,APPKEY,APPSECRET,URL,VAL1,VAL2 from POS_INTERFACE WHERE ID=:ID ");
@@ -92,7 +92,7 @@ namespace SyraLia.DBProc
                 }
                 if (!string.IsNullOrEmpty(token))
                 {
-                    sql.Append(" ,VAL1=:VAL1");
+                    sql.Append(string.IsNullOrEmpty(dateTime) ? " VAL1=:VAL1" : " ,VAL1=:VAL1");
                 }
                 sql.Append(" WHERE ID= :ID");
                 param = new {  VAL1=token, VAL2=dateTime, ID = id };

@@ -18,6 +18,8 @@ var builder = WebApplication.CreateBuilder();
 builder.WebHost.UseUrls($"http://127.0.0.1:{port}");
 builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping);
 var app = builder.Build();
+// A POST whose Content-Type is not one JSON media type is refused, as a JSON service does.
+app.Use((ctx, next) => HttpMethods.IsPost(ctx.Request.Method) && !ctx.Request.HasJsonContentType() ? Results.StatusCode(415).ExecuteAsync(ctx) : next(ctx));
 
 async Task<JsonObject> Body(HttpRequest r) => (await JsonNode.ParseAsync(r.Body))?.AsObject() ?? new JsonObject();
 string Str(JsonObject b, string key) => b[key]?.ToString();
