@@ -488,11 +488,11 @@ namespace SyraLia.Bussiness
         /// Offline departure query. A cached token is reused; a new one is fetched only when the
         /// stored token is empty.
         /// </summary>
-        public static bool Proc_MHKY_OfflineVerify(string interfaceId,P_OfflineVerify req, out R_OfflineVerify syronorItem, out MsgInfo msg)
+        public static bool Proc_MHKY_OfflineVerify(string interfaceId,P_OfflineVerify req, out R_OfflineVerify offlineItem, out MsgInfo msg)
         {
             msg = null;
             string msgCode = string.Empty;
-            syronorItem = null;
+            offlineItem = null;
             InterfaceParam interfaceParam = null;
             bool b_Get = DBProc.PosDBProc.GetInterfaceParam(interfaceId, out interfaceParam, out msgCode);
             if (!b_Get)
@@ -535,8 +535,8 @@ namespace SyraLia.Bussiness
                     // This stores an empty token with a new validity time, so the next call logs
                     // in again.
                     DBProc.PosDBProc.UpateInterfaceParam(interfaceParam.Id, "", strValidTime, out string mc);
-                    syronorItem = JsonHelper.FromJson<R_OfflineVerify>(strResult);
-                    if (syronorItem == null || string.IsNullOrEmpty(syronorItem.leaveType))
+                    offlineItem = JsonHelper.FromJson<R_OfflineVerify>(strResult);
+                    if (offlineItem == null || string.IsNullOrEmpty(offlineItem.leaveType))
                     {
                         msg = ErrorMsg.E2002("不存在行程！");
                         return false;

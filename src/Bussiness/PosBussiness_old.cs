@@ -16,11 +16,11 @@ namespace SyraLia.Bussiness
         /// <summary>
         /// Legacy offline query mapped onto the newer reply type; only the flight member is filled.
         /// </summary>
-        public static bool Proc_MHKY_OfflineVerify_1(string interfaceId, P_OfflineVerify req, out R_OfflineVerify syronorItem, out MsgInfo msg)
+        public static bool Proc_MHKY_OfflineVerify_Old(string interfaceId, P_OfflineVerify req, out R_OfflineVerify offlineItem, out MsgInfo msg)
         {
             msg = null;
             string msgCode = string.Empty;
-            syronorItem = null;
+            offlineItem = null;
             InterfaceParam interfaceParam = null;
             bool b_Get = DBProc.PosDBProc.GetInterfaceParam(interfaceId, out interfaceParam, out msgCode);
             if (!b_Get)
@@ -70,20 +70,20 @@ namespace SyraLia.Bussiness
                         msg = ErrorMsg.E2002("不存在行程！");
                         return false;
                     }
-                    syronorItem = new R_OfflineVerify();
-                    syronorItem.flt = new Flight();
-                    syronorItem.flt.arrPort = item.arrAirport;
-                    syronorItem.flt.depPort = item.depAirport;
-                    syronorItem.flt.fltNumber = item.flightNo;
+                    offlineItem = new R_OfflineVerify();
+                    offlineItem.flt = new Flight();
+                    offlineItem.flt.arrPort = item.arrAirport;
+                    offlineItem.flt.depPort = item.depAirport;
+                    offlineItem.flt.fltNumber = item.flightNo;
                     // ShortDatePattern guides parsing of "deptDate depTime", e.g. "2024-05-01"
                     // plus "08:30:00"; an unparsable value throws and becomes an exception
                     // message.
                     DateTimeFormatInfo fmt = new DateTimeFormatInfo() { ShortDatePattern = "yyyy-MM-dd HH:mm:ss" };
                     DateTime dtTour = Convert.ToDateTime(item.deptDate + " " + item.depTime, fmt);
-                    syronorItem.flt.fltDate = dtTour.ToString("yyyy-MM-dd HH:mm:ss");
-                    // syronorItem and flt were just created, so only an empty fltNumber can trigger
+                    offlineItem.flt.fltDate = dtTour.ToString("yyyy-MM-dd HH:mm:ss");
+                    // offlineItem and flt were just created, so only an empty fltNumber can trigger
                     // this, and item.flightNo was already checked.
-                    if (syronorItem == null || syronorItem.flt == null || string.IsNullOrEmpty(syronorItem.flt.fltNumber))
+                    if (offlineItem == null || offlineItem.flt == null || string.IsNullOrEmpty(offlineItem.flt.fltNumber))
                     {
                         msg = ErrorMsg.E2002("不存在行程！");
                         return false;
@@ -107,7 +107,7 @@ namespace SyraLia.Bussiness
         /// <summary>
         /// Legacy online check; only leaveDate, leaveNumber and identity fields are sent.
         /// </summary>
-        public static bool Proc_MHKY_OnlineVerify_1(string interfaceId, P_OnlineVerify req, out MsgInfo msg)
+        public static bool Proc_MHKY_OnlineVerify_Old(string interfaceId, P_OnlineVerify req, out MsgInfo msg)
         {
             msg = null;
             string msgCode = string.Empty;

@@ -128,7 +128,7 @@ namespace SyraLia.Proc
             // type, falls through to the interface named in the request.
             if (_data.leaveType== "flt")
             {
-                re = PosBussiness.Proc_MHKY_OfflineVerify_1("5", _data, out _resData, out msgInfo);
+                re = PosBussiness.Proc_MHKY_OfflineVerify_Old("5", _data, out _resData, out msgInfo);
             }
             else
             {
@@ -225,7 +225,7 @@ namespace SyraLia.Proc
             // Data. The flight-first fallback works as in the offline case.
             if (_data.leaveType== "flt")
             {
-                re = PosBussiness.Proc_MHKY_OnlineVerify_1("5", _data, out msgInfo);
+                re = PosBussiness.Proc_MHKY_OnlineVerify_Old("5", _data, out msgInfo);
             }
             else
             {
