@@ -204,7 +204,7 @@ namespace SyraLia.Tests
             Assert.True(Call("MHKY_Offline", "6", train).ok);
             Assert.NotEqual(token, Val(6, "VAL1"));
 
-            Assert.True(PosDBProc.UpateInterfaceParam(6, "given", "", out _));
+            Assert.True(PosDBProc.UpdateInterfaceParam(6, "given", "", out _));
             Assert.Equal("given", Val(6, "VAL1"));
         }
 

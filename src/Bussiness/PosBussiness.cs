@@ -466,7 +466,7 @@ namespace SyraLia.Bussiness
                     else
                     {
                         // The token is persisted only when one was received.
-                        DBProc.PosDBProc.UpateInterfaceParam(interfaceParam.Id, strToken, strValidTime,out string mc);
+                        DBProc.PosDBProc.UpdateInterfaceParam(interfaceParam.Id, strToken, strValidTime,out string mc);
                     }
                 }
                 else
@@ -501,7 +501,7 @@ namespace SyraLia.Bussiness
                 return false;
             }
 
-            // Token age is not checked here; expiry is not compared against ValieTime.
+            // Token age is not checked here; expiry is not compared against ValidTime.
             if (string.IsNullOrEmpty(interfaceParam.Token))
             {
                 interfaceParam.Token = GetToken_MHKY(interfaceParam, out msg);
@@ -534,7 +534,7 @@ namespace SyraLia.Bussiness
                     }
                     // This stores an empty token with a new validity time, so the next call logs
                     // in again.
-                    DBProc.PosDBProc.UpateInterfaceParam(interfaceParam.Id, "", strValidTime, out string mc);
+                    DBProc.PosDBProc.UpdateInterfaceParam(interfaceParam.Id, "", strValidTime, out string mc);
                     offlineItem = JsonHelper.FromJson<R_OfflineVerify>(strResult);
                     if (offlineItem == null || string.IsNullOrEmpty(offlineItem.leaveType))
                     {
@@ -609,7 +609,7 @@ namespace SyraLia.Bussiness
                     {
                         flag = JsonHelper.GetJObjectValue(result, "flag");
                     }
-                    DBProc.PosDBProc.UpateInterfaceParam(interfaceParam.Id, "", strValidTime, out string mc);
+                    DBProc.PosDBProc.UpdateInterfaceParam(interfaceParam.Id, "", strValidTime, out string mc);
                     if (flag.ToUpper()!="Y")
                     {
                         msg = ErrorMsg.E2002("此行程信息有误！");

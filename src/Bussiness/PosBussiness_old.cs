@@ -63,7 +63,7 @@ namespace SyraLia.Bussiness
                             return false;
                         }
                     }
-                    DBProc.PosDBProc.UpateInterfaceParam(interfaceParam.Id, "", strValidTime, out string mc);
+                    DBProc.PosDBProc.UpdateInterfaceParam(interfaceParam.Id, "", strValidTime, out string mc);
                     var item = JsonHelper.FromJson<R_OfflineVerify_old>(strResult);
                     if (item == null || string.IsNullOrEmpty(item.flightNo))
                     {
@@ -162,7 +162,7 @@ namespace SyraLia.Bussiness
                     }
                     // The token is cleared before the flag check, so even a failed verification
                     // forces a new login next time.
-                    DBProc.PosDBProc.UpateInterfaceParam(interfaceParam.Id, "", strValidTime, out string mc);
+                    DBProc.PosDBProc.UpdateInterfaceParam(interfaceParam.Id, "", strValidTime, out string mc);
                     if (flag.ToUpper() != "Y")
                     {
                         msg = ErrorMsg.E2002("此行程信息有误！");

@@ -78,7 +78,7 @@ namespace SyraLia.DBProc
         /// <param name="token"></param>
         /// <param name="msg"></param>
         /// <returns></returns>
-        public static bool UpateInterfaceParam(int id,string token,string dateTime, out string msg)
+        public static bool UpdateInterfaceParam(int id,string token,string dateTime, out string msg)
         {
             msg = string.Empty;
             StringBuilder sql = new StringBuilder();

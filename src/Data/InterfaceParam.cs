@@ -23,9 +23,9 @@ namespace SyraLia.Data
         /// </summary>
         public string Appsecret { get => appsecret; set => appsecret = value; }
         /// <summary>
-        /// Token and ValieTime reuse the generic val1 and val2 columns.
+        /// Token and ValidTime reuse the generic val1 and val2 columns.
         /// </summary>
         public string Token { get => val1; set => val1 = value; }
-        public string ValieTime { get => val2; set => val2 = value; }
+        public string ValidTime { get => val2; set => val2 = value; }
     }
 }
