@@ -66,8 +66,7 @@ namespace SyraLia.Bussiness
                 using var streamResponse = new StreamReader(httpResponse.GetResponseStream());
                 // The trimmed body is returned whatever the HTTP status, since a non-success
                 // status makes GetResponse throw instead.
-                var result = streamResponse.ReadToEnd().Trim(); //获取相应的数据
-                response = result;
+                response = streamResponse.ReadToEnd().Trim(); //获取相应的数据
                 LogHelper.InfoInterface("接口接收 ", "[" + url + "]数据:" + response);
                 return true;
             }
@@ -445,9 +444,7 @@ namespace SyraLia.Bussiness
 
             try
             {
-                DateTime dt = DateTime.Now;
-                dt = dt.AddMinutes(30);
-                string strValidTime = dt.ToString("yyyy-MM-dd HH:mm:ss");
+                string strValidTime = DateTime.Now.AddMinutes(30).ToString("yyyy-MM-dd HH:mm:ss");
 
                 string strUrl = interfaceParam.Url + "/api/auth/login";
 
@@ -513,9 +510,7 @@ namespace SyraLia.Bussiness
 
             try
             {
-                DateTime dt = DateTime.Now;
-                dt = dt.AddMinutes(30);
-                string strValidTime = dt.ToString("yyyy-MM-dd HH:mm:ss");
+                string strValidTime = DateTime.Now.AddMinutes(30).ToString("yyyy-MM-dd HH:mm:ss");
 
                 string strUrl = interfaceParam.Url + "/diapp-digitaldf-tv-ms-ext/api/ftv/psrOfflineVerify";
                 string strResult = "";
@@ -584,9 +579,7 @@ namespace SyraLia.Bussiness
 
             try
             {
-                DateTime dt = DateTime.Now;
-                dt = dt.AddMinutes(30);
-                string strValidTime = dt.ToString("yyyy-MM-dd HH:mm:ss");
+                string strValidTime = DateTime.Now.AddMinutes(30).ToString("yyyy-MM-dd HH:mm:ss");
 
                 string strUrl = interfaceParam.Url + "/diapp-digitaldf-tv-ms-ext/api/ftv/psrOnlineVerify";
                 string strResult = "";

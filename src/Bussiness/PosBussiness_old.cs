@@ -46,9 +46,7 @@ namespace SyraLia.Bussiness
                     pasName = req.pasName
                 };
 
-                DateTime dt = DateTime.Now;
-                dt = dt.AddMinutes(30);
-                string strValidTime = dt.ToString("yyyy-MM-dd HH:mm:ss");
+                string strValidTime = DateTime.Now.AddMinutes(30).ToString("yyyy-MM-dd HH:mm:ss");
 
                 string strUrl = interfaceParam.Url + "/odats-psr/api/leavehn/fltOfflineQuery";
                 string strResult = "";
@@ -137,9 +135,7 @@ namespace SyraLia.Bussiness
                     certNo = req.certNo,
                     pasName = req.pasName
                 };
-                DateTime dt = DateTime.Now;
-                dt = dt.AddMinutes(30);
-                string strValidTime = dt.ToString("yyyy-MM-dd HH:mm:ss");
+                string strValidTime = DateTime.Now.AddMinutes(30).ToString("yyyy-MM-dd HH:mm:ss");
 
                 string strUrl = interfaceParam.Url + "/odats-psr/api/leavehn/fltOnlineVerify";
                 string strResult = "";

@@ -28,10 +28,9 @@ namespace SyraLia.DBProc
             try
             {
                 int Id = int.Parse(id);
-                object param = new object();
                 // The ID is bound as the :ID parameter, not concatenated into the SQL.
                 sql.Append("select ID,NAME,APPKEY,APPSECRET,URL,VAL1,VAL2 from POS_INTERFACE WHERE ID=:ID ");
-                param = new { ID = Id };
+                var param = new { ID = Id };
                 var dt = DbHelper.SelectAll(sql.ToString(), param);
                 if (dt != null && dt.Rows.Count > 0)
                 {
@@ -84,7 +83,6 @@ namespace SyraLia.DBProc
             StringBuilder sql = new StringBuilder();
             try
             {
-                object param = new object();
                 sql.Append(" update POS_INTERFACE set " );
                 if(!string.IsNullOrEmpty(dateTime))
                 {
@@ -95,7 +93,7 @@ namespace SyraLia.DBProc
                     sql.Append(string.IsNullOrEmpty(dateTime) ? " VAL1=:VAL1" : " ,VAL1=:VAL1");
                 }
                 sql.Append(" WHERE ID= :ID");
-                param = new {  VAL1=token, VAL2=dateTime, ID = id };
+                var param = new {  VAL1=token, VAL2=dateTime, ID = id };
                 int num = DbHelper.InsertOrUpdateSqlWithTran(sql.ToString(), param);
                 // Zero rows changed, for example an unknown id, returns false with msg left empty.
                 if(num>0)
@@ -108,7 +106,7 @@ namespace SyraLia.DBProc
             {
                 msg = "token更新异常:" + ex.Message;
                 LogHelper.Info(msg + ":" + ex.Message, LogTypeEnum.Err);
-                return false; ;
+                return false;
             }
         }
     }
