@@ -5,7 +5,9 @@ using System.Linq;
 using System.Net;
 using System.Net.Security;
 using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using System.Threading;
 using CommonService;
 using CommonService.PubData;
 using CommonService.Utils.Common;
@@ -21,8 +23,8 @@ namespace SyraLia.Bussiness
         /// <summary>
         /// Accepts the server certificate only when the platform reports no policy errors.
         /// </summary>
-        public static bool CheckValidationResult(object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors errors){
-            return errors == System.Net.Security.SslPolicyErrors.None;
+        public static bool CheckValidationResult(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors errors){
+            return errors == SslPolicyErrors.None;
         }
 
         /// <summary>
@@ -88,9 +90,9 @@ namespace SyraLia.Bussiness
             {
                 LogHelper.InfoInterface("接口发送 ", url);
                 var client = new RestClient(url);
-                // -1 disables the client timeout, so a stalled server blocks the caller
-                // indefinitely.
-                client.Timeout = -1;
+                // Timeout.Infinite disables the client timeout, so a stalled server blocks the
+                // caller indefinitely.
+                client.Timeout = Timeout.Infinite;
                 var request = new RestRequest(Method.GET);             
                 IRestResponse res = client.Execute(request);
 
@@ -116,7 +118,7 @@ namespace SyraLia.Bussiness
             {
                 LogHelper.InfoInterface("接口发送 ", "[" + url + "]数据:" + data);
                 var client = new RestClient(url);
-                client.Timeout = -1;
+                client.Timeout = Timeout.Infinite;
                 var request = new RestRequest(Method.POST);
                 request.AddHeader("Content-Type", "application/json");
                 request.AddHeader("login-channel", "EA");       
@@ -155,7 +157,7 @@ namespace SyraLia.Bussiness
             var rsa = new RSACryptoServiceProvider();
             rsa.FromXmlString(key);
 
-            var data = System.Text.Encoding.UTF8.GetBytes(strText);
+            var data = Encoding.UTF8.GetBytes(strText);
             var resultdata = rsa.Encrypt(data, false);
             return Convert.ToBase64String(resultdata);
         }
@@ -165,7 +167,7 @@ namespace SyraLia.Bussiness
         /// </summary>
         public static string GetTimeStamp()
         {
-            return Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalMilliseconds).ToString();
+            return Convert.ToInt64((DateTime.UtcNow - DateTime.UnixEpoch).TotalMilliseconds).ToString();
         }
 
         /// <summary>
@@ -190,7 +192,7 @@ namespace SyraLia.Bussiness
                 syronorItem = new R_SYRONORData();
                 string strProperty = "certNo=" + req.certNo + "&certType=" + req.certType;
                 string strResult = "";
-                if (CommonService.Utils.Common.NetUtils.buildHttpRequestGet(interfaceParam.Url, strProperty, "", ref strResult))
+                if (NetUtils.buildHttpRequestGet(interfaceParam.Url, strProperty, "", ref strResult))
                 {                    
                     // An HTML body means a gateway page came back instead of JSON, so parsing is
                     // skipped.
@@ -293,7 +295,7 @@ namespace SyraLia.Bussiness
             sPara.Add("name", req.name);
             sPara.Add("mobile", req.mobile);
 
-            var listStr = SyraLia.Utils.WebUtils.CreateLinkString(sPara);
+            var listStr = Utils.WebUtils.CreateLinkString(sPara);
             // The secret is appended after the linked parameters, then the MD5 hex is uppercased
             // into sign; sign itself is never part of its own input.
             listStr += "appsecret=" + interfaceParam.Appsecret;
@@ -304,7 +306,7 @@ namespace SyraLia.Bussiness
             {
                 string strUrl = interfaceParam.Url + "/gateway/api/web/activity/umewebserver/zcfgetfuture";
                 string strResult = "";
-                if (CommonService.Utils.Common.NetUtils.PostTrans_Json(strUrl, JsonHelper.ToJson(req), ref strResult))
+                if (NetUtils.PostTrans_Json(strUrl, JsonHelper.ToJson(req), ref strResult))
                 {
                     if (strResult.Contains("html"))
                     {
